@@ -58,6 +58,7 @@ public class RewardSpace : MonoBehaviour {
 			// linear branch there; length 0 gives 1 second.
 			rewardTime = Mathf.Sqrt (4 * itemLen + 100) - 10 + 1f;
 		}
+		CreateItemById ();
 
 		float time = rewardTime;
 		while (time > 0) {
@@ -80,6 +81,7 @@ public class RewardSpace : MonoBehaviour {
 		{
 			isRewardSpace = false;
 			GamePlayerUIControllor.Instance.ShowSkillBoard ();
+			PlayerController.Instance.StartLaunch ();
 		}
 		PlayerParticleController.Instance.StopFlyParticle ();
 		PlayerParticleController.Instance.StopRewardSpaceParticle ();

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// The rules and branches that the jobs rest on.
+public class RuleTests
+{
+    [Fact]
+    public void EndlessStepBack_IsClampedAtTheListStart()
+    {
+        Start("WuJin");
+        Waves.waveIdList = new List<string> { "2" };
+        Waves.waveIndex = 1;
+        KillWave();
+        Wait(1.1);
+        Assert.Equal(0, Waves.waveIndex);
+        Assert.Equal("WaveGroup:2", LastWaveGroup);
+    }
+
+    [Theory]
+    [InlineData(6, 9f)] // span 55: the linear branch
+    [InlineData(7, 1f)] // span 0: the square-root branch
+    public void RewardTime_FollowsTheLayoutsSpan(int wave, float seconds)
+    {
+        Start();
+        RewardSpace.Instance.Enter(wave);
+        Wait(0.6);
+        Assert.Equal(seconds, RewardSpace.Instance.rewardTime, 3);
+        Wait(seconds - 0.2);
+        Assert.True(Active("RewardBackground"));
+        Wait(0.2);
+        Assert.False(Active("RewardBackground"));
+    }
+
+    [Fact]
+    public void Perks_ComeByCraftTypeFromLevelTwoAndTen()
+    {
+        Start();
+        string[][] perks = { new[] { "changeCoinProp", "addScore" }, new[] { "attackAuto", "addCoin" }, new[] { "recoverHP", "addForverHP" },
+            new[] { "freeReborn", "addDamage" }, new[] { "rageEnter", "addRageTime" } };
+        PlayerSelfSkill skill = PlayerSelfSkill.Instance;
+        for (int type = 0; type <= 6; type++)
+            foreach (int level in new[] { 1, 2, 9, 10 })
+            {
+                (GameData.Instance.selectedModelType, GameData.Instance.selectedModelLevel) = (type, level);
+                skill.Init();
+                var expected = type is >= 1 and <= 5 ? perks[type - 1].Take(level >= 10 ? 2 : level >= 2 ? 1 : 0) : new string[0];
+                var granted = typeof(PlayerSelfSkill).GetFields().Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(skill)).Select(f => f.Name);
+                Assert.Equal(expected, granted);
+            }
+    }
+
+    [Fact]
+    public void SettingsString_OptionalFieldsMayBeMissingAndEmptyOrNoEnemyChangesNothing()
+    {
+        Start();
+        EnemyPrefabsCollection prefabs = GameObject.Find("EnemyPool").GetComponent<EnemyPrefabsCollection>();
+        Transform enemy = prefabs.getItemTransformByName("Enemy1");
+        ItemOtherInfo info = ItemOtherInfo.Instance;
+        string before = info.CreateOtherInfo(enemy);
+        info.SetOtherInfoOfTrans(enemy, "");
+        Assert.Equal(before, info.CreateOtherInfo(enemy));
+        info.SetOtherInfoOfTrans(enemy, "7&1.5&up");
+        Assert.Equal("7&1.5&up&" + string.Join("&", before.Split('&').Skip(3)), info.CreateOtherInfo(enemy));
+
+        Transform coin = prefabs.getItemTransformByName("Coin");
+        Assert.Equal("", info.CreateOtherInfo(coin));
+        info.SetOtherInfoOfTrans(coin, "7&1.5&up");
+    }
+
+    [Fact]
+    public void Pause_StopsTheWaveDelayAndTheRewardTimer()
+    {
+        Start(setup: TestIDList("1", "2"));
+        KillWave();
+        Wait(1.1); // wave 2 waits its delay of 1 s
+        GameData.Instance.IsPause = true;
+        Wait(2);
+        Assert.Empty(Waves.curWaveEnemy);
+        GameData.Instance.IsPause = false;
+        Wait(1);
+        Assert.Equal(3, Waves.curWaveEnemy.Count);
+
+        RewardSpace.Instance.Enter(7);
+        Wait(0.6);
+        GameData.Instance.IsPause = true;
+        Wait(2);
+        Assert.True(Active("RewardBackground"));
+        GameData.Instance.IsPause = false;
+        Wait(1);
+        Assert.False(Active("RewardBackground"));
+    }
+}
