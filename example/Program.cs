@@ -46,8 +46,10 @@ void Run(string[] word)
             break;
         case "call":
             object target = Target(word[1], word[2].Split('.')[0]);
-            MethodInfo method = (target as Type ?? target.GetType()).GetMethods(Members).First(m => m.Name == word[2].Split('.')[1] && m.GetParameters().Length == word.Length - 3);
-            object[] args = method.GetParameters().Select((p, i) => Parse(word[i + 3], p.ParameterType)).ToArray();
+            int given = word.Length - 3;
+            MethodInfo method = (target as Type ?? target.GetType()).GetMethods(Members).FirstOrDefault(m => m.Name == word[2].Split('.')[1]
+                && m.GetParameters().Count(p => !p.IsOptional) <= given && given <= m.GetParameters().Length) ?? throw new Exception("no method " + word[2]);
+            object[] args = method.GetParameters().Select((p, i) => i < given ? Parse(word[i + 3], p.ParameterType) : p.DefaultValue).ToArray();
             object result = method.Invoke(target is Type ? null : target, BindingFlags.DoNotWrapExceptions, null, args, null);
             if (method.ReturnType != typeof(void)) Console.WriteLine(Text(result));
             break;

@@ -91,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void EndlessRun_StepsBackByTheBackCountPastTheEnd()
+    public void EndlessRun_StepsBackByTheBackCountPastTheEndButNotPastTheStart()
     {
         Start("WuJin");
         Assert.Equal(new[] { "1", "3", "2", "5", "4" }, Waves.waveIdList);
@@ -100,6 +100,13 @@ public class JobTests
         Wait(1.1);
         Assert.Equal(3, Waves.waveIndex);
         Assert.Equal("WaveGroup:5", LastWaveGroup);
+
+        Waves.waveIdList = new List<string> { "2" }; // stepping back past the start stops at 0
+        Waves.waveIndex = 1;
+        KillWave();
+        Wait(1.1);
+        Assert.Equal(0, Waves.waveIndex);
+        Assert.Equal("WaveGroup:2", LastWaveGroup);
     }
 
     [Fact]
@@ -303,7 +310,7 @@ public class JobTests
     }
 
     [Fact]
-    public void SettingsString_PacksAnEnemysSettingsAndAppliesThem()
+    public void SettingsString_PacksAnEnemysSettingsAndAppliesTheOnesGiven()
     {
         Start();
         EnemyPrefabsCollection prefabs = GameObject.Find("EnemyPool").GetComponent<EnemyPrefabsCollection>();
@@ -315,6 +322,13 @@ public class JobTests
         Assert.Equal("3&0.5&zig&False&hover&True&Coin", info);
         ItemOtherInfo.Instance.SetOtherInfoOfTrans(to, info);
         Assert.Equal(info, ItemOtherInfo.Instance.CreateOtherInfo(to));
+
+        ItemOtherInfo.Instance.SetOtherInfoOfTrans(to, "");
+        ItemOtherInfo.Instance.SetOtherInfoOfTrans(to, "7&1.5&up"); // fields 3 to 6 are optional
+        Assert.Equal("7&1.5&up&False&hover&True&Coin", ItemOtherInfo.Instance.CreateOtherInfo(to));
+        Transform coin = prefabs.getItemTransformByName("Coin");
+        ItemOtherInfo.Instance.SetOtherInfoOfTrans(coin, info);
+        Assert.Equal("", ItemOtherInfo.Instance.CreateOtherInfo(coin));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,18 +6,6 @@ using static Play;
 // The rules and branches that the jobs rest on.
 public class RuleTests
 {
-    [Fact]
-    public void EndlessStepBack_IsClampedAtTheListStart()
-    {
-        Start("WuJin");
-        Waves.waveIdList = new List<string> { "2" };
-        Waves.waveIndex = 1;
-        KillWave();
-        Wait(1.1);
-        Assert.Equal(0, Waves.waveIndex);
-        Assert.Equal("WaveGroup:2", LastWaveGroup);
-    }
-
     [Theory]
     [InlineData(6, 9f)] // span 55: the linear branch
     [InlineData(7, 1f)] // span 0: the square-root branch
@@ -50,24 +37,6 @@ public class RuleTests
                 var granted = typeof(PlayerSelfSkill).GetFields().Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(skill)).Select(f => f.Name);
                 Assert.Equal(expected, granted);
             }
-    }
-
-    [Fact]
-    public void SettingsString_OptionalFieldsMayBeMissingAndEmptyOrNoEnemyChangesNothing()
-    {
-        Start();
-        EnemyPrefabsCollection prefabs = GameObject.Find("EnemyPool").GetComponent<EnemyPrefabsCollection>();
-        Transform enemy = prefabs.getItemTransformByName("Enemy1");
-        ItemOtherInfo info = ItemOtherInfo.Instance;
-        string before = info.CreateOtherInfo(enemy);
-        info.SetOtherInfoOfTrans(enemy, "");
-        Assert.Equal(before, info.CreateOtherInfo(enemy));
-        info.SetOtherInfoOfTrans(enemy, "7&1.5&up");
-        Assert.Equal("7&1.5&up&" + string.Join("&", before.Split('&').Skip(3)), info.CreateOtherInfo(enemy));
-
-        Transform coin = prefabs.getItemTransformByName("Coin");
-        Assert.Equal("", info.CreateOtherInfo(coin));
-        info.SetOtherInfoOfTrans(coin, "7&1.5&up");
     }
 
     [Fact]

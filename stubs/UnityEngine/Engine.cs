@@ -42,7 +42,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Active() => objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>())
-            .Where(mb => mb.gameObject.activeInHierarchy && objects.Contains(mb.gameObject));
+            .Where(mb => mb.gameObject.activeInHierarchy);
 
         // One frame of 0.02 s: Start where due, FixedUpdate, Update, coroutines, invokes, tweens.
         public static void Step()
