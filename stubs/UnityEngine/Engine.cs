@@ -32,8 +32,11 @@ namespace UnityEngine
         public static void EndLoad()
         {
             loading = false;
-            Enable(objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList());
+            Enable(ActiveBehaviours());
         }
+
+        static List<MonoBehaviour> ActiveBehaviours() =>
+            objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.gameObject.activeInHierarchy).ToList();
 
         internal static void Enable(IEnumerable<MonoBehaviour> behaviours)
         {
@@ -41,17 +44,15 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToList()) mb.Enable();
         }
 
-        static IEnumerable<MonoBehaviour> Active() => objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>())
-            .Where(mb => mb.gameObject.activeInHierarchy);
-
         // One frame of 0.02 s: Start where due, FixedUpdate, Update, coroutines, invokes, tweens.
         public static void Step()
         {
             frame++;
-            foreach (MonoBehaviour mb in Active().Where(mb => !mb.started).ToList()) { mb.started = true; mb.Call("Start"); }
-            foreach (MonoBehaviour mb in Active().ToList()) if (mb.gameObject.activeInHierarchy) mb.Call("FixedUpdate");
-            foreach (MonoBehaviour mb in Active().ToList()) if (mb.gameObject.activeInHierarchy) mb.Call("Update");
-            foreach (MonoBehaviour mb in Active().ToList()) mb.StepRoutines();
+            List<MonoBehaviour> behaviours = ActiveBehaviours();
+            foreach (MonoBehaviour mb in behaviours.Where(mb => !mb.started && mb.gameObject.activeInHierarchy)) { mb.started = true; mb.Call("Start"); }
+            foreach (string message in new[] { "FixedUpdate", "Update" })
+                foreach (MonoBehaviour mb in behaviours.Where(mb => mb.gameObject.activeInHierarchy)) mb.Call(message);
+            foreach (MonoBehaviour mb in behaviours) mb.StepRoutines();
             foreach (var i in invokes.Where(i => i.frame <= frame).ToList())
             {
                 invokes.Remove(i);
