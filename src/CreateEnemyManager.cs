@@ -93,7 +93,7 @@ public class CreateEnemyManager:MonoBehaviour
             if (eachWaveTimeCount > eachWaveTime)
             {
                 eachWaveTimeCount = 0;
-                Invoke("LoadNextWave", 1);
+                if (!IsInvoking("LoadNextWave")) Invoke("LoadNextWave", 1);
             }
             else
             {
@@ -171,11 +171,10 @@ public class CreateEnemyManager:MonoBehaviour
             int backCount = WuJingConfigData.Instance.GetBackCount();
             // Endless mode steps back by the configured count and replays from there; for example,
             // index 20 with a back count of 5 resumes at 15, and the result is clamped to 0.
-            // waveIndex is not incremented here, so the same wave repeats if called again without
-            // progress.
             waveIndex = waveIndex - backCount;
             waveIndex = waveIndex > 0 ? waveIndex : 0;
             CreateWaveByID(waveIdList[waveIndex]);
+            waveIndex++;
         }
         else
         {
@@ -267,14 +266,16 @@ public class CreateEnemyManager:MonoBehaviour
         curWaveEnemy.Remove(enemy);
         if (curWaveEnemy.Count <= 0)
         {
-            // Only the oldest container is destroyed, and only once empty, because items left in
-            // it still move with the group.
-            if (waveTransList.Count > 0 && waveTransList[0].childCount == 0)
+            // Empty containers are destroyed; one with items left in it still moves with the group.
+            for (int i = waveTransList.Count - 1; i >= 0; i--)
             {
-                Destroy(waveTransList[0].gameObject);
-                waveTransList.RemoveAt(0);
+                if (waveTransList[i].childCount == 0)
+                {
+                    Destroy(waveTransList[i].gameObject);
+                    waveTransList.RemoveAt(i);
+                }
             }
-            Invoke("LoadNextWave",1);
+            if (!IsInvoking("LoadNextWave")) Invoke("LoadNextWave",1);
         }
     }
 
@@ -290,10 +291,12 @@ public class CreateEnemyManager:MonoBehaviour
         Move bgMove = BackgroundTypeManager.Instance.move;
 
         // Each wave load decrements this count; EndInvincible runs when LoadNextWave brings it to
-        // 0.
+        // 0. Starting again while invincible only renews the count.
+        bool wasInvincible = invincibleWaveCount > 0;
         invincibleWaveCount = waveCount;
 
         invincibleGO.SetActive(true);
+        if (wasInvincible) return;
         // Boost multiplies scenery speed by 5 over one second; EndInvincible divides by 5, so the
         // two calls must stay paired or the speed drifts.
         float des = bgMove.speed * 5;
@@ -323,7 +326,7 @@ public class CreateEnemyManager:MonoBehaviour
         {
             return;
         }
-        // Invincibility covers the clear-all sequence and is lifted at its end.
+        // Invincibility covers the clear-all sequence and is lifted at its end, unless invincible waves remain.
         PlayerController.Instance.isInvincible = true;
         AudioManger.Instance.PlaySound(AudioManger.SoundName.MustKill);
         // Restarting the coroutine by name means a second KillAll resets the sequence instead of
@@ -352,7 +355,7 @@ public class CreateEnemyManager:MonoBehaviour
         PlayerController.Instance.ChangeToCoin(PlayerController.ChangeToCoinType.KillAllEnemy);
         // This wait uses scaled time and ignores the game's pause flag.
         yield return new WaitForSeconds(0.4f);
-        PlayerController.Instance.isInvincible = false;
+        PlayerController.Instance.isInvincible = invincibleWaveCount > 0;
         BackgroundTypeManager.Instance.BlackGO.SetActive(false);
     }
 

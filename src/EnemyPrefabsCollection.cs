@@ -32,8 +32,8 @@ public class EnemyPrefabsCollection : MonoBehaviour
             }
             catch
             {
-                // A null prefab entry makes the name lookup throw again inside this catch.
-                Debug.LogError("error in  " + ((UnityEngine.Object) componentInChildren._perPrefabPoolOptions[index].prefab).name);
+                // A null prefab entry is logged without its name and skipped.
+                Debug.LogError("error in  " + componentInChildren._perPrefabPoolOptions[index].prefab);
             }
             index++;
         }

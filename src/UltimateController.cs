@@ -53,9 +53,9 @@ public class UltimateController : MonoBehaviour {
 		if(!flag)
 			return ;
 		
-		// Mouse button events are read per frame, so a press or release between two physics steps
-		// can be missed here.
-		if (Input.GetMouseButtonUp(0)) {
+		// Mouse button presses are read per frame, so a press between two physics steps can be
+		// missed here; a release is read from the held state, so it is not.
+		if (!Input.GetMouseButton(0)) {
 			bMove = false;
 			
 		}else if (Input.GetMouseButtonDown(0)) {

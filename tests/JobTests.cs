@@ -88,6 +88,15 @@ public class JobTests
         Wait(2.1);
         Assert.False(GameData.Instance.IsStartGame);
         Assert.True(Active("WinHint"));
+
+        foreach (double killedAt in new[] { 29.5, 30.3 }) // the last enemy goes just before or after the 30 s limit: one wave comes
+        {
+            Start("Level", 2);
+            Wait(killedAt);
+            KillWave();
+            Wait(2);
+            Assert.Equal(2, Waves.waveIndex);
+        }
     }
 
     [Fact]
@@ -98,14 +107,14 @@ public class JobTests
         Waves.waveIndex = 5;
         KillWave();
         Wait(1.1);
-        Assert.Equal(3, Waves.waveIndex);
+        Assert.Equal(4, Waves.waveIndex);
         Assert.Equal("WaveGroup:5", LastWaveGroup);
 
         Waves.waveIdList = new List<string> { "2" }; // stepping back past the start stops at 0
         Waves.waveIndex = 1;
         KillWave();
         Wait(1.1);
-        Assert.Equal(0, Waves.waveIndex);
+        Assert.Equal(1, Waves.waveIndex);
         Assert.Equal("WaveGroup:2", LastWaveGroup);
     }
 
@@ -185,6 +194,7 @@ public class JobTests
         Assert.True(PlayerController.Instance.isInvincible && Active("InvincibleEffect") && Active("FX_chongci01"));
         Wait(1.1);
         Assert.Equal((5f, 10f), (BackgroundTypeManager.Instance.move.speed, CloudMoveManager.Instance.speed));
+        Waves.StartInvincible(2); // again while invincible: only the count is renewed
         KillWave();
         Wait(2.1);
         Assert.True(PlayerController.Instance.isInvincible);
@@ -219,6 +229,12 @@ public class JobTests
         RewardSpace.Instance.isRewardSpace = true;
         Waves.KillAll();
         Assert.False(PlayerController.Instance.isInvincible || Active("Black"));
+
+        RewardSpace.Instance.isRewardSpace = false;
+        Waves.StartInvincible();
+        Waves.KillAll();
+        Wait(1.1);
+        Assert.True(PlayerController.Instance.isInvincible); // invincible waves remain
     }
 
     [Fact]

@@ -25,7 +25,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); tweens.Clear();
             frame = 0;
             Input.mousePosition = Vector3.zero;
-            Input.down = Input.up = false;
+            Input.down = Input.up = Input.held = false;
             loading = true;
         }
 
@@ -62,9 +62,9 @@ namespace UnityEngine
             Input.down = Input.up = false;
         }
 
-        public static void Down(float x, float y) { Input.mousePosition = new Vector3(x, y); Input.down = true; }
+        public static void Down(float x, float y) { Input.mousePosition = new Vector3(x, y); Input.down = Input.held = true; }
         public static void Move(float x, float y) => Input.mousePosition = new Vector3(x, y);
-        public static void Up() => Input.up = true;
+        public static void Up() { Input.up = true; Input.held = false; }
 
         // Each active object under its parent, with its position, animator trigger, effect state and sound.
         public static string Show()
@@ -112,13 +112,14 @@ namespace UnityEngine
     // The finger is the mouse here: no touch screen.
     public static class Input
     {
-        internal static bool down, up;
+        internal static bool down, up, held;
         public static Vector3 mousePosition;
         public static int touchCount => 0;
         public static bool touchSupported => false;
         public static Touch GetTouch(int index) => new Touch { phase = TouchPhase.Moved };
         public static bool GetMouseButtonDown(int button) => down;
         public static bool GetMouseButtonUp(int button) => up;
+        public static bool GetMouseButton(int button) => held;
     }
 
     // A perspective camera of 60 degrees looking along its forward.

@@ -222,6 +222,7 @@ namespace UnityEngine
         public void StartCoroutine(string methodName) => Run(new Routine { name = methodName }, (IEnumerator)Call(methodName));
         public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.name == methodName);
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Host.frame + Host.Frames(time)));
+        public bool IsInvoking(string methodName) => Host.invokes.Any(i => i.target == this && i.method == methodName);
 
         void Run(Routine r, IEnumerator e)
         {
