@@ -30,7 +30,7 @@ void Run(string[] word)
     switch (word[0])
     {
         case "show": Console.Write(Host.Show()); break;
-        case "wait": Wait(float.Parse(word[1])); break;
+        case "wait": Host.Wait(float.Parse(word[1])); break;
         case "down": Host.Down(float.Parse(word[1]), float.Parse(word[2])); Host.Step(); break;
         case "move": Host.Move(float.Parse(word[1]), float.Parse(word[2])); Host.Step(); break;
         case "up": Host.Up(); Host.Step(); break;
@@ -55,11 +55,6 @@ void Run(string[] word)
             break;
         default: Console.WriteLine("unknown command: " + word[0]); break;
     }
-}
-
-static void Wait(float seconds)
-{
-    for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++) Host.Step();
 }
 
 // The component of that type on the named active object, the type's Instance for a plain singleton, or

@@ -6,6 +6,7 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 using static Play;
+using static UnityEngine.Host;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -32,11 +33,6 @@ public static class Play
         Waves.runModel = CreateEnemyManager.RunModel.TestIDList;
         Waves.waveIdList = ids.ToList();
     };
-
-    public static void Wait(double seconds)
-    {
-        for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++) Host.Step();
-    }
 
     public static void KillWave()
     {

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
+using static UnityEngine.Host;
 
 // The rules and branches that the jobs rest on.
 public class RuleTests

@@ -62,6 +62,12 @@ namespace UnityEngine
             Input.down = Input.up = false;
         }
 
+        // Runs the frames of that many seconds.
+        public static void Wait(double seconds)
+        {
+            for (int i = 0; i < Math.Round(seconds / Time.deltaTime); i++) Step();
+        }
+
         public static void Down(float x, float y) { Input.mousePosition = new Vector3(x, y); Input.down = Input.held = true; }
         public static void Move(float x, float y) => Input.mousePosition = new Vector3(x, y);
         public static void Up() { Input.up = true; Input.held = false; }
