@@ -1,4 +1,3 @@
-using System;
 using PathologicalGames;
 using UnityEngine;
 
@@ -8,32 +7,27 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class EnemyPrefabsCollection : MonoBehaviour
 {
-    public EnemyPrefabsCollection()
-    {
-    }
-
     /// <summary>
     /// Returns a fresh instance, not a pooled one, of the first prefab with the given name, or null
     /// if none matches.
     /// </summary>
     public Transform getItemTransformByName(string name)
     {
-        SpawnPool componentInChildren = base.GetComponent<SpawnPool>();
+        SpawnPool spawnPool = GetComponent<SpawnPool>();
         int index = 0;
-        while (index < componentInChildren._perPrefabPoolOptions.Count)
+        while (index < spawnPool._perPrefabPoolOptions.Count)
         {
             try
             {
-                if (((UnityEngine.Object) componentInChildren._perPrefabPoolOptions[index].prefab).name == name)
+                if (spawnPool._perPrefabPoolOptions[index].prefab.name == name)
                 {
-                    Transform transform = UnityEngine.Object.Instantiate<Transform>(componentInChildren._perPrefabPoolOptions[index].prefab);
-                    return transform;
+                    return Instantiate(spawnPool._perPrefabPoolOptions[index].prefab);
                 }
             }
             catch
             {
                 // A null prefab entry is logged without its name and skipped.
-                Debug.LogError("error in  " + componentInChildren._perPrefabPoolOptions[index].prefab);
+                Debug.LogError("error in  " + spawnPool._perPrefabPoolOptions[index].prefab);
             }
             index++;
         }

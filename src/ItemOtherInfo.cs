@@ -10,10 +10,6 @@ public class ItemOtherInfo
 {
     private static ItemOtherInfo _instance = null;
 
-    public ItemOtherInfo()
-    {
-    }
-
     public string CreateOtherInfo(Transform tran)
     {
         // Objects with no BaseEnemy get an empty string, which SetOtherInfoOfTrans skips.
@@ -21,47 +17,47 @@ public class ItemOtherInfo
         {
             return string.Empty;
         }
-        BaseEnemy componentInChildren = tran.gameObject.GetComponentInChildren<BaseEnemy>();
+        BaseEnemy enemy = tran.gameObject.GetComponentInChildren<BaseEnemy>();
         var info = new InfoStuct();
         // Field order is id, delay, path, move-with-wave, stay animation, auto attack, drop; reads
         // depend on these indices.
-        info.AddInfo(componentInChildren.id.ToString());
-        info.AddInfo(componentInChildren.delayShowTime.ToString());
-        info.AddInfo(componentInChildren.movePathAnima);
-        info.AddInfo(componentInChildren.isMoveWithWave.ToString());
-        info.AddInfo(componentInChildren.stayAnima);
-        info.AddInfo(componentInChildren.isAutoAttack.ToString());
-        info.AddInfo(componentInChildren.dropProp);
+        info.AddInfo(enemy.id.ToString());
+        info.AddInfo(enemy.delayShowTime.ToString());
+        info.AddInfo(enemy.movePathAnima);
+        info.AddInfo(enemy.isMoveWithWave.ToString());
+        info.AddInfo(enemy.stayAnima);
+        info.AddInfo(enemy.isAutoAttack.ToString());
+        info.AddInfo(enemy.dropProp);
         return info.GetTotalInfoString();
     }
 
     public void SetOtherInfoOfTrans(Transform tran, string info)
     {
         // An empty or null string leaves the enemy's own values unchanged.
-        if (((info != null) && (info != string.Empty)) && (tran.gameObject.GetComponentInChildren<BaseEnemy>() != null))
+        if (info != null && info != string.Empty && tran.gameObject.GetComponentInChildren<BaseEnemy>() != null)
         {
-            BaseEnemy componentInChildren = tran.gameObject.GetComponentInChildren<BaseEnemy>();
+            BaseEnemy enemy = tran.gameObject.GetComponentInChildren<BaseEnemy>();
             var infoStuct = new InfoStuct(info);
-            componentInChildren.id = infoStuct.GetInt(0);
-            componentInChildren.delayShowTime = infoStuct.GetFloat(1);
-            componentInChildren.movePathAnima = infoStuct.GetString(2);
+            enemy.id = infoStuct.GetInt(0);
+            enemy.delayShowTime = infoStuct.GetFloat(1);
+            enemy.movePathAnima = infoStuct.GetString(2);
             // Fields 3 to 6 are optional so shorter strings still load; fields 0 to 2 must be
             // present or this throws.
             if (infoStuct.hasValue(3))
             {
-                componentInChildren.isMoveWithWave = infoStuct.GetBool(3);
+                enemy.isMoveWithWave = infoStuct.GetBool(3);
             }
             if (infoStuct.hasValue(4))
             {
-                componentInChildren.stayAnima = infoStuct.GetString(4);
+                enemy.stayAnima = infoStuct.GetString(4);
             }
             if (infoStuct.hasValue(5))
             {
-                componentInChildren.isAutoAttack = infoStuct.GetBool(5);
+                enemy.isAutoAttack = infoStuct.GetBool(5);
             }
             if (infoStuct.hasValue(6))
             {
-                componentInChildren.dropProp = infoStuct.GetString(6);
+                enemy.dropProp = infoStuct.GetString(6);
             }
         }
     }
@@ -104,50 +100,50 @@ public class ItemOtherInfo
         public InfoStuct(string infoStr)
         {
             // Any '&' inside a stored value shifts every later field.
-            this.infoList.AddRange(infoStr.Split(new [] { '&' }));
+            infoList.AddRange(infoStr.Split(new [] { '&' }));
         }
 
         public void AddInfo(string info)
         {
-            this.infoList.Add(info);
+            infoList.Add(info);
         }
 
         public bool GetBool(int index)
         {
-            return bool.Parse(this.infoList[index]);
+            return bool.Parse(infoList[index]);
         }
 
         public float GetFloat(int index)
         {
-            return float.Parse(this.infoList[index]);
+            return float.Parse(infoList[index]);
         }
 
         public int GetInt(int index)
         {
-            return int.Parse(this.infoList[index]);
+            return int.Parse(infoList[index]);
         }
 
         public string GetString(int index)
         {
-            return this.infoList[index];
+            return infoList[index];
         }
 
         public string GetTotalInfoString()
         {
             string str = string.Empty;
             int index = 0;
-            while (index < (this.infoList.Count - 1))
+            while (index < infoList.Count - 1)
             {
-                str = str + this.infoList[index] + "&";
+                str = str + infoList[index] + "&";
                 index++;
             }
             // An empty list throws here, since the last index is -1.
-            return (str + this.infoList[this.infoList.Count - 1]);
+            return str + infoList[infoList.Count - 1];
         }
 
         public bool hasValue(int index)
         {
-            return (index < this.infoList.Count);
+            return index < infoList.Count;
         }
     }
 }
