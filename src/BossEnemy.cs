@@ -25,10 +25,10 @@ public class BossEnemy : BaseEnemy {
         // would otherwise run a second loop.
         if (hasPlayStayAnimate) return;
         base.PlayStay();
-        StartCoroutine("IELoopAnimition");
+        StartCoroutine("IELoopAnimation");
     }
 
-    IEnumerator IELoopAnimition()
+    IEnumerator IELoopAnimation()
     {
         EnemyValueData.AnimateStrut anim = animateList[actionIndex];
         

@@ -285,7 +285,7 @@ public class CreateEnemyManager:MonoBehaviour
     {
         if (QualitySetting.deviceQualityLevel == DeviceQualityLevel.High)
         {
-            PlayerParticleController.Instance.PlayFlyParticlce();
+            PlayerParticleController.Instance.PlayFlyParticle();
         }
         PlayerController.Instance.isInvincible = true;
         Move bgMove = BackgroundTypeManager.Instance.move;

@@ -24,7 +24,7 @@ public class PlayerMoveController : MonoBehaviour {
 	//如果玩家按住屏幕不松手，持续移动
 	private bool bMove = false;
 	
-	private Transform slef_Transform;
+	private Transform selfTransform;
 
 	private int	countTouch = 0;
 
@@ -39,7 +39,7 @@ public class PlayerMoveController : MonoBehaviour {
 	}
 
 	void Start() {
-		slef_Transform = transform;
+		selfTransform = transform;
 		mainCamera = Camera.main;
 	}
 
@@ -93,13 +93,13 @@ public class PlayerMoveController : MonoBehaviour {
 			curMousePos = mainCamera.ScreenToWorldPoint(curMousePos);
 			// The delta is added before clamping, so dragging past an edge is lost rather than
 			// stored; the fighter leaves the edge as soon as the finger moves back.
-			Vector3 playerPos = LimitPlayerInView(slef_Transform.position + curMousePos - preMousePos);
+			Vector3 playerPos = LimitPlayerInView(selfTransform.position + curMousePos - preMousePos);
 			// During the ultimate the move is smoothed by the smooth value the ultimate sets, so
 			// the fighter trails the finger.
 			if(PlayerController.Instance.UltimateState)
-				slef_Transform.position = Vector3.Lerp (slef_Transform.position, playerPos, smooth * Time.deltaTime);
+				selfTransform.position = Vector3.Lerp (selfTransform.position, playerPos, smooth * Time.deltaTime);
 			else
-				slef_Transform.position = playerPos ;
+				selfTransform.position = playerPos ;
 			preMousePos = curMousePos;
 			// isGuideTime is never reset here, so the guide coroutine runs at most once per
 			// instance.

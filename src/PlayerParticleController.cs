@@ -21,17 +21,17 @@ public class PlayerParticleController : MonoBehaviour {
 	ParticleSystem blueLaserMouthDisplayParticle;
 
 	Transform mechaParticleTran;
-	ParticleSystem mehcaParticle;
+	ParticleSystem mechaParticle;
 
 	Transform shieldParticleTran;
 
-	Transform addBloodParticlceTran;
-	ParticleSystem addBloodParticlce;
+	Transform addBloodParticleTran;
+	ParticleSystem addBloodParticle;
 
-	Transform flyParticlceTran;
+	Transform flyParticleTran;
 	ParticleSystem flyParticle;
 
-	Transform rewardSpaceParticlceTran;
+	Transform rewardSpaceParticleTran;
 	ParticleSystem rewardSpaceParticle;
 
 	Transform parentTran;
@@ -68,7 +68,7 @@ public class PlayerParticleController : MonoBehaviour {
 		blueLaserMouthDisplay.gameObject.SetActive (false);
 
 		mechaParticleTran = particlePool.Spawn ("FX_chibang01");
-		mehcaParticle = mechaParticleTran.GetComponent<ParticleSystem> ();
+		mechaParticle = mechaParticleTran.GetComponent<ParticleSystem> ();
 		mechaParticleTran.gameObject.SetActive (false);
 
 		// Effects from here on follow the player; if PlayerController had no instance at Start
@@ -84,58 +84,58 @@ public class PlayerParticleController : MonoBehaviour {
 			shieldParticleTran.localPosition = Vector3.zero;
 			shieldParticleTran.gameObject.SetActive (false);
 
-			addBloodParticlceTran = particlePool.Spawn ("FX_xuepin");
-			addBloodParticlceTran.parent = parentTran;
-			addBloodParticlceTran.localPosition = Vector3.zero;
-			addBloodParticlce = addBloodParticlceTran.GetComponent<ParticleSystem> ();
-			addBloodParticlceTran.gameObject.SetActive (false);
+			addBloodParticleTran = particlePool.Spawn ("FX_xuepin");
+			addBloodParticleTran.parent = parentTran;
+			addBloodParticleTran.localPosition = Vector3.zero;
+			addBloodParticle = addBloodParticleTran.GetComponent<ParticleSystem> ();
+			addBloodParticleTran.gameObject.SetActive (false);
 
-			flyParticlceTran = particlePool.Spawn ("FX_chongci01");
-			flyParticlceTran.parent = parentTran;
+			flyParticleTran = particlePool.Spawn ("FX_chongci01");
+			flyParticleTran.parent = parentTran;
 			// Thrust effect sits below and behind the player.
-			flyParticlceTran.localPosition = new Vector3(0f,-1.5f,-0.6f);
-			flyParticle = flyParticlceTran.GetComponent<ParticleSystem> ();
-			flyParticlceTran.gameObject.SetActive (false);
+			flyParticleTran.localPosition = new Vector3(0f,-1.5f,-0.6f);
+			flyParticle = flyParticleTran.GetComponent<ParticleSystem> ();
+			flyParticleTran.gameObject.SetActive (false);
 
-			rewardSpaceParticlceTran = particlePool.Spawn ("FX_suduxian01");
-			rewardSpaceParticlceTran.parent = parentTran;
-			rewardSpaceParticlceTran.localPosition = new Vector3(0f,0f,0f);
-			rewardSpaceParticle = rewardSpaceParticlceTran.GetComponent<ParticleSystem> ();
-			rewardSpaceParticlceTran.gameObject.SetActive (false);
+			rewardSpaceParticleTran = particlePool.Spawn ("FX_suduxian01");
+			rewardSpaceParticleTran.parent = parentTran;
+			rewardSpaceParticleTran.localPosition = new Vector3(0f,0f,0f);
+			rewardSpaceParticle = rewardSpaceParticleTran.GetComponent<ParticleSystem> ();
+			rewardSpaceParticleTran.gameObject.SetActive (false);
 		}
 	}
 
-	public void PlayRewardSpaceParticlce()
+	public void PlayRewardSpaceParticle()
 	{
-		rewardSpaceParticlceTran.gameObject.SetActive (true);
+		rewardSpaceParticleTran.gameObject.SetActive (true);
 		rewardSpaceParticle.Play ();
 	}
 
 	public void StopRewardSpaceParticle()
 	{
 		rewardSpaceParticle.Stop ();
-		rewardSpaceParticlceTran.gameObject.SetActive (false);
+		rewardSpaceParticleTran.gameObject.SetActive (false);
 	}
 
-	public void PlayFlyParticlce()
+	public void PlayFlyParticle()
 	{
-		flyParticlceTran.gameObject.SetActive (true);
+		flyParticleTran.gameObject.SetActive (true);
 		flyParticle.Play ();
 	}
 
 	public void StopFlyParticle()
 	{
 		flyParticle.Stop ();
-		flyParticlceTran.gameObject.SetActive (false);
+		flyParticleTran.gameObject.SetActive (false);
 	}
 
 	public void PlayAddBloodParticle()
 	{
-		addBloodParticlceTran.gameObject.SetActive (true);
-		addBloodParticlce.Play ();
+		addBloodParticleTran.gameObject.SetActive (true);
+		addBloodParticle.Play ();
 		// Heal effect turns itself off after one duration; calling again starts a second
 		// coroutine, and the earlier one can stop the newer playback early.
-		StartCoroutine (StopParticle (addBloodParticlce));
+		StartCoroutine (StopParticle (addBloodParticle));
 	}
 
 	/// <summary>
@@ -154,12 +154,12 @@ public class PlayerParticleController : MonoBehaviour {
 	public void PlayMechaParticle()
 	{
 		mechaParticleTran.gameObject.SetActive (true);
-		mehcaParticle.Play ();
+		mechaParticle.Play ();
 	}
 
 	public void StopMechaParticle()
 	{
-		mehcaParticle.Stop ();
+		mechaParticle.Stop ();
 		mechaParticleTran.gameObject.SetActive (false);
 	}
 

@@ -21,7 +21,7 @@ public class PlayerSelfSkill : MonoBehaviour {
 	}
 	public static PlayerSelfSkill Instance = null;
 
-	private int harlLevel = 2;
+	private int halfLevel = 2;
 	private int fullLevel = 10;
 
 	public float changeScorePropTime = 0f;//变换分数种子持续时间,使用就增加延长时间
@@ -56,31 +56,31 @@ public class PlayerSelfSkill : MonoBehaviour {
 		int modelType = GameData.Instance.selectedModelType;
 
 		// Levels below 2 get no perk; a type outside 1 to 5 gets none at any level.
-		if (modelType == 1 && modelLevel >= harlLevel)
+		if (modelType == 1 && modelLevel >= halfLevel)
 			changeCoinProp = true;
 
 		if (modelType == 1 && modelLevel >= fullLevel)
 			addScore = true;
 
-		if (modelType == 2 && modelLevel >= harlLevel)
+		if (modelType == 2 && modelLevel >= halfLevel)
 			attackAuto = true;
 		
 		if (modelType == 2 && modelLevel >= fullLevel)
 			addCoin = true;
 
-		if (modelType == 3 && modelLevel >= harlLevel)
+		if (modelType == 3 && modelLevel >= halfLevel)
 			recoverHP = true;
 		
 		if (modelType == 3 && modelLevel >= fullLevel)
 			addForverHP = true;
 
-		if (modelType == 4 && modelLevel >= harlLevel)
+		if (modelType == 4 && modelLevel >= halfLevel)
 			freeReborn = true;
 		
 		if (modelType == 4 && modelLevel >= fullLevel)
 			addDamage = true;
 
-		if (modelType == 5 && modelLevel >= harlLevel)
+		if (modelType == 5 && modelLevel >= halfLevel)
 			rageEnter = true;
 		
 		if (modelType == 5 && modelLevel >= fullLevel)

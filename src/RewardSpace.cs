@@ -41,11 +41,11 @@ public class RewardSpace : MonoBehaviour {
 		isRewardSpace = true;
 		GamePlayerUIControllor.Instance.HideSkillBoard ();
 		BackgroundTypeManager.Instance.SwitchRewardSpace ();
-		PlayerParticleController.Instance.PlayRewardSpaceParticlce ();
+		PlayerParticleController.Instance.PlayRewardSpaceParticle ();
 		if(PlayerController.Instance.UltimateState == true)
 			PlayerController.Instance.ForceStopUltimate();
 		PlayerController.Instance.StopLaunch ();
-		PlayerParticleController.Instance.PlayFlyParticlce ();
+		PlayerParticleController.Instance.PlayFlyParticle ();
 		contentList = EnemyWaveData.Instance.GetContentList (itemId);
 		// Length is the y distance from first to last entry, so the list must be sorted by y and
 		// non-empty; an empty list throws here.

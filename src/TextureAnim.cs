@@ -20,7 +20,7 @@ public class TextureAnim : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		// Uses pausable game time, so scrolling stops while paused.
-		float t = TimeManager.Instance.RealTotaleTime;
+		float t = TimeManager.Instance.RealTotalTime;
 		Vector2 dist = Vector2.zero;
 		Vector2 textureScale = material.mainTextureScale;
 		if(smoon){

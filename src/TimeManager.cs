@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class TimeManager : MonoBehaviour {	
 	/// <summary>
-	/// Real totale time
+	/// Real total time
 	/// </summary>
-	private float _realTotaleTime = 0;
+	private float _realTotalTime = 0;
 
 	/// <summary>
-	/// Gets the real totale time.
+	/// Gets the real total time.
 	/// </summary>
-	/// <value>The real totale time.</value>
-	public float RealTotaleTime {
+	/// <value>The real total time.</value>
+	public float RealTotalTime {
 		get {
-			return _realTotaleTime;
+			return _realTotalTime;
 		}
 	}
 
@@ -27,7 +27,7 @@ public class TimeManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		_realTotaleTime = 0;
+		_realTotalTime = 0;
 	}
 	
 	// Update is called once per frame
@@ -37,6 +37,6 @@ public class TimeManager : MonoBehaviour {
 			return;
 		
 		// Accumulates scaled deltaTime, so timeScale still affects it.
-		_realTotaleTime += Time.deltaTime;
+		_realTotalTime += Time.deltaTime;
 	}
 }

@@ -378,8 +378,8 @@ public class JobTests
         Material material = texture.GetComponent<MeshRenderer>().sharedMaterials[0];
         (texture.smoon, texture.dt, texture.shift, material.mainTextureScale) = (true, 1, new Vector2(0.5f, 0.75f), new Vector2(0, 1));
         Wait(1.5);
-        Assert.Equal(1.52f, clock.RealTotaleTime, 3);
-        float t = clock.RealTotaleTime;
+        Assert.Equal(1.52f, clock.RealTotalTime, 3);
+        float t = clock.RealTotalTime;
         Host.Step();
         Assert.Equal((0f, t * 0.75f % 1), (material.mainTextureOffset.x, material.mainTextureOffset.y));
         texture.smoon = false;
@@ -387,7 +387,7 @@ public class JobTests
         Assert.Equal(0.75f, material.mainTextureOffset.y, 3);
         GameData.Instance.IsPause = true;
         Wait(1);
-        Assert.Equal(t + 0.04f, clock.RealTotaleTime, 3);
+        Assert.Equal(t + 0.04f, clock.RealTotalTime, 3);
 
         Transform propeller = GameObject.Find("Wing1Propeller").transform;
         Vector3 forward = propeller.forward;
