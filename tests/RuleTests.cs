@@ -4,7 +4,7 @@ using Xunit;
 using static Play;
 using static UnityEngine.Host;
 
-// The rules and branches that the jobs rest on.
+// The rules and branches that the game rests on.
 public class RuleTests
 {
     [Theory]

@@ -50,8 +50,8 @@ public static class Play
     public static int Count(string name) => Regex.Matches(Host.Show(), "\\b" + name + " \\(").Count;
 }
 
-// One test a job.
-public class JobTests
+// One test for each thing the game does.
+public class PlayTests
 {
 
     [Fact]
